@@ -29,7 +29,9 @@ namespace Pritatro.CommonTool.DL
             parent?.Children.Add(this);
         }
 
-        public INode GetChild(string name) => Children.Find(child => child.Name == name);
+        public INode GetChild(string name) => Child(name);
+
+        private Node Child(string name) => Children.Find(child => child.Name == name);
 
         public IField GetField(string path) => Find(path) as IField;
 
@@ -41,7 +43,7 @@ namespace Pritatro.CommonTool.DL
             Node node = names.Length > 0 && names[0] == Document.Root.Name ? Document.Root : null;
             for (int i = 1; node != null && i < names.Length; i++)
             {
-                node = node.Children.Find(child => child.Name == names[i]);
+                node = node.Child(names[i]);
             }
             return node;
         }
