@@ -1212,9 +1212,9 @@ namespace BL.Nome.Constraints
         private static string[] Internal_Choices_Channel_Freq(INode self)
         {
             IResourceService res = ResourceServiceSingleton.LanguageResource();
-            string thousand_sep;
+            string decimal_sep;
 
-            thousand_sep = res.GetString("TDot", self.Document.Language);
+            decimal_sep = res.GetString("TDot", self.Document.Language);
             List<string> strResult = new List<string>();
            
             
@@ -1239,7 +1239,7 @@ namespace BL.Nome.Constraints
                 // The separator is inserted six characters from the end of the raw number, so
                 // 462562500 becomes "462.562500" when the separator is ".". A value with fewer
                 // than six digits would make Insert throw.
-                string strFreq = String.Format("{0} - {1}", i + 1, freq.Value.ToString().Insert(freq.Value.ToString().Length - 6, thousand_sep));
+                string strFreq = String.Format("{0} - {1}", i + 1, freq.Value.ToString().Insert(freq.Value.ToString().Length - 6, decimal_sep));
                 string str;
 
                 // The two-way note is added only for region codes "00" and "03", and only on
@@ -1534,22 +1534,22 @@ namespace BL.Nome.Constraints
                     //Check Tx_Freq != Rx_Freq
                     int nIndex = (self as IField).Cursor[0];
                     IRecSet channelSet = self.GetSet("/root/DynamicBlock/ChannelBlock") as IRecSet;
-                    int tx_index = (channelSet[nIndex, "freq_ndx0"] as IListField).AbsIndex;
-                    int rx_index = (channelSet[nIndex, "freq_ndx1"] as IListField).AbsIndex;
+                    int rx_index = (channelSet[nIndex, "freq_ndx0"] as IListField).AbsIndex;
+                    int tx_index = (channelSet[nIndex, "freq_ndx1"] as IListField).AbsIndex;
                     // Turning repeater on with equal indices moves freq_ndx1 to the next valid
                     // frequency, wrapping to 0 after the last one.
-                    if (tx_index == rx_index)
+                    if (rx_index == tx_index)
                     {
                         int max_freqs = Convert.ToInt32((self.GetField("/root/ErgoInfoBlock/ErgoWritableBlock/max_valid_freqs") as IRangeField).Value);
-                        if (rx_index >= max_freqs - 1)
+                        if (tx_index >= max_freqs - 1)
                         {
-                            rx_index = 0;
+                            tx_index = 0;
                         }
                         else
                         {
-                            rx_index += 1;
+                            tx_index += 1;
                         }
-                        (channelSet[nIndex, "freq_ndx1"] as IListField).AbsIndex = rx_index;
+                        (channelSet[nIndex, "freq_ndx1"] as IListField).AbsIndex = tx_index;
                     }
 
                 }
@@ -1728,7 +1728,7 @@ namespace BL.Nome.Constraints
 
             string NoPLText = res.GetString("TNoPL", self.Document.Language);
             string sHz = res.GetString("THz", self.Document.Language);          //"Hz"
-            string thousand_sep = res.GetString("TDot", self.Document.Language); //"."
+            string decimal_sep = res.GetString("TDot", self.Document.Language); //"."
             string DPL_str = res.GetString("TDpl", self.Document.Language);      // "DPL" 
             List<string> strList = new List<string>();
             strList.Add(NoPLText);
@@ -1745,9 +1745,9 @@ namespace BL.Nome.Constraints
                 string str = String.Format("{0} - {1}", count, NomeCons.PLTABLE[temp]);
                 // The table entries are written with ".", "Hz" and "DPL", and each of these is
                 // replaced only when the language resource returns something different.
-                if (thousand_sep != ".")
+                if (decimal_sep != ".")
                 {
-                    str = str.Replace(".", thousand_sep);
+                    str = str.Replace(".", decimal_sep);
                 }
                 if (sHz != "Hz")
                 {
@@ -1775,7 +1775,7 @@ namespace BL.Nome.Constraints
 
                 // The separator is inserted before the last digit only, so a stored 1000 is shown
                 // as "100.0" followed by the Hz text.
-                string str = String.Format("{0} - {1} ({2} {3})", count, CustomPLText, custom_pl.Value.ToString().Insert(custom_pl.Value.ToString().Length - 1, thousand_sep), sHz);
+                string str = String.Format("{0} - {1} ({2} {3})", count, CustomPLText, custom_pl.Value.ToString().Insert(custom_pl.Value.ToString().Length - 1, decimal_sep), sHz);
                 strList.Add(str);
                 count++;
             }
