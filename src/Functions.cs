@@ -196,7 +196,7 @@ namespace BL.Nome.Constraints
                     if (NomeCons.isFrequencyFor2w(System.Convert.ToUInt64(((self as IRangeField).Value))) == true)
                     {
                         IListField power_level = FreqRecord.GetChild("power_level") as IListField;
-                        if (System.Convert.ToInt32(power_level.AbsIndex) != 0)
+                        if (power_level.AbsIndex != 0)
                         {
                             power_level.AbsIndex = 0;//high
                             NomeCons.SetRelateChannelField(power_level, "talkaround_power", "power");
@@ -544,7 +544,7 @@ namespace BL.Nome.Constraints
 
             if (NomeCons.BtnItem.BTNNAMETABLE.ContainsKey(strErgoBtnValue))
             {
-                string[] ValueMapTable = NomeCons.BtnItem.BTNNAMETABLE[strErgoBtnValue] as string[];
+                string[] ValueMapTable = NomeCons.BtnItem.BTNNAMETABLE[strErgoBtnValue];
 
 
                 IListField field = self.GetField(ValueMapTable[1]) as IListField;
@@ -584,7 +584,7 @@ namespace BL.Nome.Constraints
                 string strErgoBtnValue = (self.GetField(strErgoBtn) as IListField).StrValue;
                 if (NomeCons.BtnItem.BTNNAMETABLE.ContainsKey(strErgoBtnValue))
                 {
-                    string[] ValueMapTable = NomeCons.BtnItem.BTNNAMETABLE[strErgoBtnValue] as string[];
+                    string[] ValueMapTable = NomeCons.BtnItem.BTNNAMETABLE[strErgoBtnValue];
                     IListField field = self.GetField(ValueMapTable[1]) as IListField;
                     // The sub-list index is copied straight into the field it mirrors, so both
                     // lists must share the same order.
@@ -658,7 +658,7 @@ namespace BL.Nome.Constraints
                 {
                     // A BTNNAMETABLE entry holds the sub title in element 0 and the path of the
                     // field the sub list mirrors in element 1.
-                    string[] ValueMapTable = NomeCons.BtnItem.BTNNAMETABLE[ResultStr] as string[];
+                    string[] ValueMapTable = NomeCons.BtnItem.BTNNAMETABLE[ResultStr];
                     ergoBtnSubTitle.Value = ValueMapTable[0];
                     IListField field = self.GetField(ValueMapTable[1]) as IListField;
                     ergoBtnSub.AbsIndex = field.AbsIndex;
@@ -687,7 +687,6 @@ namespace BL.Nome.Constraints
         public static string[] NomeChoicesCalltone(INode self)
         {
             IResourceService res = ResourceServiceSingleton.LanguageResource();
-            string[] ret;
             int num = Convert.ToInt32((self.GetField("/root/ErgoInfoBlock/max_call_tones") as IRangeField).Value);
             List<string> strList = new List<string>();
             strList.Add(res.GetString("TOff", self.Document.Language));
@@ -697,9 +696,7 @@ namespace BL.Nome.Constraints
             {
                 strList.Add(string.Format(res.GetString("TCalltoneChoice", self.Document.Language), i));
             }
-            ret = strList.ToArray();
-
-            return ret;
+            return strList.ToArray();
         }
         #endregion
 
@@ -869,7 +866,7 @@ namespace BL.Nome.Constraints
         #region NomeApplicableConstraintTalkaroundScan
         public static bool NomeApplicableConstraintTalkaroundScan(INode self)
         {
-            IBoolField repeater = (self.Parent as IRecord).GetChild("repeater") as IBoolField;
+            IBoolField repeater = self.Parent.GetChild("repeater") as IBoolField;
             if (repeater.Value && !Internal_Disable_Chan(self))
             {
                 return true;
@@ -1056,7 +1053,7 @@ namespace BL.Nome.Constraints
                 int nEnableCount = nIndex - nDisableCount;
 
                 IListField presetChan0 = self.GetField("/root/DynamicBlock/preset_channels0") as IListField;
-                IListField presetChan1 = self.GetField("/root/DynamicBlock/preset_channels1") as IListField; ;
+                IListField presetChan1 = self.GetField("/root/DynamicBlock/preset_channels1") as IListField;
 
                 int nPresetChan0 = presetChan0.AbsIndex;
                 int nPresetChan1 = presetChan1.AbsIndex;
@@ -1212,9 +1209,7 @@ namespace BL.Nome.Constraints
         private static string[] Internal_Choices_Channel_Freq(INode self)
         {
             IResourceService res = ResourceServiceSingleton.LanguageResource();
-            string decimal_sep;
-
-            decimal_sep = res.GetString("TDot", self.Document.Language);
+            string decimal_sep = res.GetString("TDot", self.Document.Language);
             List<string> strResult = new List<string>();
            
             
@@ -1443,7 +1438,7 @@ namespace BL.Nome.Constraints
         #region NomeEditableConstraintRxBW
         public static bool NomeEditableConstraintRxBW(INode self)
         {
-            IListField Freq_ndx = (self.Parent as IRecord).GetChild("freq_ndx0") as IListField;
+            IListField Freq_ndx = self.Parent.GetChild("freq_ndx0") as IListField;
             int offset = Freq_ndx.AbsIndex;
             return Internal_Editable_BW(self, offset);
         }
@@ -1470,7 +1465,7 @@ namespace BL.Nome.Constraints
         #region NomeEditableConstraintTxBW
         public static bool NomeEditableConstraintTxBW(INode self)
         {
-            IListField Freq_ndx = (self.Parent as IRecord).GetChild("freq_ndx1") as IListField;
+            IListField Freq_ndx = self.Parent.GetChild("freq_ndx1") as IListField;
             int offset = Freq_ndx.AbsIndex;
             return Internal_Editable_BW(self, offset);
         }
@@ -1489,7 +1484,7 @@ namespace BL.Nome.Constraints
         #region Internal_Enable_Repeater
         public static bool Internal_Enable_Repeater_Bit(INode self)
         {
-            IBoolField repeater = (self.Parent as IRecord).GetChild("repeater") as IBoolField;
+            IBoolField repeater = self.Parent.GetChild("repeater") as IBoolField;
             return repeater.Value;
 
         }
@@ -1558,9 +1553,9 @@ namespace BL.Nome.Constraints
                     // Turning repeater off also clears talkaround scan, because that setting is
                     // only applicable on repeater channels. Some layouts have no talkaround_scan
                     // field.
-                    if ((self.Parent as IRecord).GetChild("talkaround_scan") != null)
+                    if (self.Parent.GetChild("talkaround_scan") != null)
                     {
-                        ((self.Parent as IRecord).GetChild("talkaround_scan") as IBoolField).Value = false;
+                        (self.Parent.GetChild("talkaround_scan") as IBoolField).Value = false;
                     }
                 }
             }
@@ -1612,7 +1607,7 @@ namespace BL.Nome.Constraints
         #region NomeEditableConstraintTalkaroundPower
         public static bool NomeEditableConstraintTalkaroundPower(INode self)
         {
-            IListField Freq_ndx = (self.Parent as IRecord).GetChild("freq_ndx0") as IListField;
+            IListField Freq_ndx = self.Parent.GetChild("freq_ndx0") as IListField;
             int offset = Freq_ndx.AbsIndex;
             return Internal_Editable_Power(self, offset);
         }
@@ -1652,7 +1647,7 @@ namespace BL.Nome.Constraints
         #region NomeEditableConstraintTxPower
         public static bool NomeEditableConstraintTxPower(INode self)
         {
-            IListField Freq_ndx = (self.Parent as IRecord).GetChild("freq_ndx1") as IListField;
+            IListField Freq_ndx = self.Parent.GetChild("freq_ndx1") as IListField;
             int offset = Freq_ndx.AbsIndex;
             return Internal_Editable_Power(self, offset);
         }
@@ -1854,7 +1849,7 @@ namespace BL.Nome.Constraints
         #region NomeVisibleConstraintRepeaterModeStr
         public static bool NomeVisibleConstraintRepeaterModeStr(INode self)
         {
-            IBoolField repeater = (self.Parent as IRecord).GetChild("repeater") as IBoolField;
+            IBoolField repeater = self.Parent.GetChild("repeater") as IBoolField;
             return !repeater.Value;
         }
         #endregion
